@@ -1,0 +1,53 @@
+namespace game 
+{
+    /// <summary>
+    /// NONE is minus one, so ALL_LEVELS_GOLD is zero; inserting members shifts every later value,
+    /// which changes any numbers already stored.
+    /// </summary>
+    public enum AwardType
+    {
+        NONE = -1,
+        ALL_LEVELS_GOLD,
+        ALL_LEVELS,
+        KILL_X_SKELETONS_HERO,
+        KILL_X_SUCCUBUS,
+        KILL_X_GORGONS,
+        KILL_X_BOARS,
+        BUILD_DOG_HOUSE,
+        KILL_X_WOLFS,
+        OPEN_X_CHESTS,
+        CATCH_X_SHEEP,
+        FOOD_X_ON_LEVEL_Y,
+        BREAK_X_AMPHORES,
+        FOOD_X,
+        GOLD_X,
+        MANA_X,
+        WOOD_X,
+        EXTINGUISH_X_FIRES,
+        CUT_X_WOOD_LEVEL_Y,
+        ALL_BONUSES,
+        CLOCK_X_USAGES,
+        ALL_LEVELS_SILVER,
+        IMPROVE_RESULTS_X,
+        SHOOT_X_ENEMIES,
+        X_CARD_GAMES,
+        GOLD_X_ON_LEVEL_Y,
+        COMPLETE_FIRST_LEVEL,
+        GROW_FLOWERS,
+        CATCH_PEGASUS,
+        FIRST_SPHINX_RIDDLE,
+        KIRENIAN_DOE,
+        ODISSEUS_BOW,
+        TROYAN_HORSE,
+        DISENCHANT_PIGS,
+        DELPH_ORACLE,
+        USE_GROWTH_BOILER_X,
+        USE_MAGIC_ALTARS_X,
+        WORKERS_X_LEVEL_Y,
+        KILL_X_CYCLOPS,
+        FIRST_GROWTH_POTION,
+        LOTUSES_X,
+        CAGES_X,
+        MANA_X_ON_LEVEL_Y,
+    }
+}
