@@ -108,7 +108,7 @@ namespace game {
 		public void StunMe() {
 			// Only plain workers can be stunned, and never while at home, already stunned or
 			// working inside a building.
-			if (WorkerType != E_PEOPLE_TYPE.E_PEOPLE_TYPE_WORKER ||
+			if (WorkerType != E_PEOPLE_TYPE.E_WORKER ||
 			    StateMachine.CurrentState.Type == typeof(HomeIdleState) ||
 			    StateMachine.CurrentState.Type == typeof(StunnedState) ||
 			    StateMachine.CurrentState.Type == typeof(BuildingWorkingState)) {
@@ -133,7 +133,7 @@ namespace game {
 		/// controlled states can be scared.
 		/// </summary>
 		public bool CanBeScared() {
-			return WorkerType == E_PEOPLE_TYPE.E_PEOPLE_TYPE_WORKER &&
+			return WorkerType == E_PEOPLE_TYPE.E_WORKER &&
 				!IsInvisibilityOn &&
 				!IsShieldOn &&
 				StateMachine.CurrentState.Type != typeof(HomeIdleState) &&
@@ -151,7 +151,7 @@ namespace game {
 		}
 		
 		public void AlarmBell(Point alarmPoint) {
-			if (WorkerType != E_PEOPLE_TYPE.E_PEOPLE_TYPE_WORKER ||
+			if (WorkerType != E_PEOPLE_TYPE.E_WORKER ||
 			    StateMachine.CurrentState.Type == typeof(HomeIdleState) ||
 			    StateMachine.CurrentState.Type == typeof(BlockedState) ||
 			    StateMachine.CurrentState.Type == typeof(ScaredState) ||
@@ -272,7 +272,7 @@ namespace game {
 
 			// When the level ends, plain workers not inside a building cheer.
 			CLevelController.Instance.LevelFinished.AddListener(() => {
-				if (WorkerType == E_PEOPLE_TYPE.E_PEOPLE_TYPE_WORKER &&
+				if (WorkerType == E_PEOPLE_TYPE.E_WORKER &&
 				    StateMachine.CurrentState.Type != typeof(BuildingWorkingState)) {
 					StateMachine.SetState(new HappyAnimationState(this));
 				}

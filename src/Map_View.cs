@@ -387,11 +387,11 @@ namespace game
 
                     // Standard minigame levels go only to _miniLevels. Bonus minigame levels go to
                     // both _collectLevels and _miniLevels.
-                    if (b.IsStandardEdition && b.MiniGameType == MINIGAME_TYPE.MG_NONE)
+                    if (b.IsStandardEdition && b.MiniGameType == MINIGAME_TYPE.NONE)
                         _standardLevels.Add(b);
                     if (!b.IsStandardEdition)
                         _collectLevels.Add(b);
-                    if (b.MiniGameType != MINIGAME_TYPE.MG_NONE)
+                    if (b.MiniGameType != MINIGAME_TYPE.NONE)
                         _miniLevels.Add(b);
 
                     // All start hidden; SwitchToView or the cheat path enables them afterwards.

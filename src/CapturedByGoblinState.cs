@@ -1,0 +1,7 @@
+using System;
+
+namespace game {
+	public class CapturedByGoblinState : BaseState {
+		public override Type Type => typeof(CapturedByGoblinState);
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace game {
+	public class MouseEvents : MonoBehaviour {
+		public bool IsInteractionDisabled;
+	}
+}

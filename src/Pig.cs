@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace game {
+	public class Pig : MonoBehaviour {
+		public bool IsEnchantedWorker;
+	}
+}

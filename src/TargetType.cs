@@ -1,0 +1,6 @@
+namespace game {
+	public enum TargetType {
+		BUILDING,
+		ENEMY,
+	}
+}

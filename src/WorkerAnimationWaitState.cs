@@ -1,0 +1,7 @@
+using System;
+
+namespace game {
+	public class WorkerAnimationWaitState : BaseState {
+		public override Type Type => typeof(WorkerAnimationWaitState);
+	}
+}

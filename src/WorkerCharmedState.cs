@@ -1,0 +1,7 @@
+using System;
+
+namespace game {
+	public class WorkerCharmedState : BaseState {
+		public override Type Type => typeof(WorkerCharmedState);
+	}
+}

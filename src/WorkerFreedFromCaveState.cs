@@ -1,0 +1,7 @@
+using System;
+
+namespace game {
+	public class WorkerFreedFromCaveState : BaseState {
+		public override Type Type => typeof(WorkerFreedFromCaveState);
+	}
+}

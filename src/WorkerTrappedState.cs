@@ -1,0 +1,7 @@
+using System;
+
+namespace game {
+	public class WorkerTrappedState : BaseState {
+		public override Type Type => typeof(WorkerTrappedState);
+	}
+}
