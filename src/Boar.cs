@@ -8,12 +8,12 @@ namespace game {
 	/// Raids fields: each boar claims a field that no other boar holds.
 	/// </summary>
 	public class Boar : CEnemy {
-		[SerializeField] private List<InteractableObject> _fields = new List<InteractableObject>();
+		public List<InteractableObject> Fields = new List<InteractableObject>();
 		private InteractableObject _claimedField;
 
 		public InteractableObject SetFieldTarget() {
 			var boars = FindObjectsOfType<Boar>();
-			_claimedField = _fields.Find(f => f.StatesApi.CurrentStateName != "blocked" && boars.All(b => b._claimedField != f));
+			_claimedField = Fields.Find(f => f.StatesApi.CurrentStateName != "blocked" && boars.All(b => b._claimedField != f));
 			return _claimedField;
 		}
 
