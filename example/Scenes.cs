@@ -18,7 +18,6 @@ public class LevelScene {
     public Boar Boar;
     public InteractableObject Building, Field;
     public CSpawnPoint Spawn;
-    public GameObject StunPrefab;
 }
 
 public class MapScene {
@@ -60,9 +59,9 @@ public static class Scenes {
         int[] edges = {0, 1, 1, 2, 2, 3, 2, 4, 4, 5, 5, 6, 7, 8, 8, 9};
         for (int i = 0; i < edges.Length; i += 2) s.Waypoints.Edges.Add(new Edge {Start = edges[i], End = edges[i + 1]});
         s.Units.DoorPoint = s.Points[0];
-        s.StunPrefab = Add(s.Root.transform, "stun");
-        s.StunPrefab.SetActive(false);
-        s.StunPrefab.transform.localPosition = new Vector3(0, 1);
+        var stun = s.Controller.StunInteractablePrefab = Add(s.Root.transform, "stun");
+        stun.SetActive(false);
+        stun.transform.localPosition = new Vector3(0, 1);
 
         s.Worker = Character<CWorker>(s.Root.transform, "worker", s.Points[0], "build", "attack", "stunned", "awake", "happy");
         s.Worker.IdleWaitTime = 2;
@@ -85,7 +84,7 @@ public static class Scenes {
     // A character as its prefab holds it: a model under "image" with the animator, a child for
     // each particle effect and, for enemies, the ice block.
     public static T Character<T>(Transform parent, string name, Point at, params string[] animations) where T : CMovingCharacter {
-        var go = Add(parent, name, typeof(T), typeof(SphereCollider), typeof(CharacterStateMachine), typeof(MouseEvents));
+        var go = Add(null, name, typeof(T), typeof(SphereCollider), typeof(CharacterStateMachine), typeof(MouseEvents));
         go.transform.position = at.Position;
         var image = Add(go.transform, "image", typeof(Animator));
         Add(image.transform, "worker", typeof(SkinnedMeshRenderer));
@@ -97,6 +96,8 @@ public static class Scenes {
         Add(ice.transform, "ice", typeof(Animator)).GetComponent<Animator>().AddState("show", 0.5f);
         ice.GetComponentInChildren<Animator>(true).AddState("hide", 0.5f);
         ice.SetActive(false);
+        go.transform.SetParent(parent);
+        go.SetActive(true);
         return go.GetComponent<T>();
     }
 

@@ -17,7 +17,7 @@ public class CharacterTests {
         Engine.RunSeconds(0.4f);
         Assert.NotEqual(Quaternion.identity, wolf.transform.Find("image").rotation);
         Engine.RunSeconds(2.6f);
-        Assert.Equal(level.Points[1].Position, wolf.transform.position);
+        AssertAt(level.Points[1], wolf);
         Assert.Equal(typeof(StandIdleState), State(wolf));
         Assert.Equal(Quaternion.identity, wolf.transform.Find("image").rotation);
     }
@@ -30,7 +30,10 @@ public class CharacterTests {
         level.Wolf.SetCurrentPosition(level.Points[3].Position);
         Assert.Null(level.Waypoints.GetRoadDangerousPoint(level.Points[0], level.Points[3], false));
         Assert.Same(level.Points[3], level.Waypoints.GetRoadDangerousPoint(level.Points[0], level.Points[3], true));
-        Assert.NotSame(level.Points[3], level.Waypoints.GetRandomFreePoint(level.Points[0]));
+        for (int i = 0; i < 20; i++) {
+            var free = level.Waypoints.GetRandomFreePoint(level.Points[0]);
+            Assert.DoesNotContain(free, new[] {level.Points[0], level.Points[3], level.Points[9]});
+        }
     }
 
     [Fact]
@@ -119,6 +122,6 @@ public class CharacterTests {
         level.Wolf.StartCoroutine(Then(level.Wolf.FollowTargetAtDistance(level.Worker), () => ended = true));
         Engine.RunSeconds(4);
         Assert.False(ended);
-        Assert.Equal(level.Points[0].Position, level.Wolf.transform.position);
+        AssertAt(level.Points[0], level.Wolf);
     }
 }

@@ -23,6 +23,10 @@ public static class Play {
     public static bool Playing(CMovingCharacter character, string animation) =>
         character.Animator.GetCurrentAnimatorStateInfo(0).IsName(animation);
 
+    // Characters add depth by height; the point's place in the plane is what counts.
+    public static void AssertAt(Point point, Component character) =>
+        Assert.Equal((Vector2)point.Position, (Vector2)character.transform.position);
+
     public static IEnumerator Then(IEnumerator routine, Action done) {
         yield return routine;
         done();
