@@ -15,6 +15,7 @@ Report("level loaded");
 worker.AddTarget(new WorkerTarget {Type = TargetType.BUILDING, TargetObject = level.Building});
 Engine.RunSeconds(3);
 Report("worker sent to the sawmill");
+System.Console.WriteLine($"worker at work, playing \"build\": {worker.Animator.GetCurrentAnimatorStateInfo(0).IsName("build")}");
 
 worker.StopWorking();
 worker.AddTarget(new WorkerTarget {Type = TargetType.ENEMY, TargetEnemy = level.Wolf});

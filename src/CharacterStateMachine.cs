@@ -8,7 +8,10 @@ namespace game {
 
 		public void SetState(BaseState state) {
 			CurrentState.OnStateExit();
-			StopCoroutine(_tick);
+			if (_tick != null) {
+				StopCoroutine(_tick);
+			}
+
 			CurrentState = state;
 			state.OnStateEnter();
 			var tick = StartCoroutine(state.Tick());
