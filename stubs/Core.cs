@@ -125,6 +125,7 @@ namespace UnityEngine {
             foreach (var c in components.Where(c => !(c is Transform))) {
                 var clone = c.Clone();
                 clone.gameObject = copy;
+                if (clone is Behaviour b) b.awoken = false;
                 copy.components.Add(clone);
             }
             foreach (var child in transform.children) child.gameObject.Copy().transform.SetParent(copy.transform, false);
@@ -151,22 +152,22 @@ namespace UnityEngine {
 
     public class Behaviour : Component {
         private bool _enabled = true;
-        private bool _awoken;
+        internal bool awoken;
 
         public bool enabled {
             get => _enabled;
             set {
                 if (_enabled == value) return;
                 _enabled = value;
-                if (value && _awoken && gameObject.activeInHierarchy) Call("OnEnable");
+                if (value && awoken && gameObject.activeInHierarchy) Call("OnEnable");
             }
         }
 
         // Awake once when the object is first active, then OnEnable each time it becomes active.
         internal virtual void Activated(bool on) {
             if (!on) return;
-            if (!_awoken) {
-                _awoken = true;
+            if (!awoken) {
+                awoken = true;
                 if (this is MonoBehaviour m) Engine.starting.Add(m);
                 Call("Awake");
             }
