@@ -26,8 +26,7 @@ namespace game {
 
 			iceblock.GetComponentInChildren<Animator>().Play("hide");
 			yield return null; //to prevent wrong normalized time
-			// Reads the enemy's Animator, not the ice block's.
-			while (_enemy.Animator.GetCurrentAnimatorStateInfo(0).normalizedTime < 1) {
+			while (iceblock.GetComponentInChildren<Animator>().GetCurrentAnimatorStateInfo(0).normalizedTime < 1) {
 				yield return null;
 			}
 

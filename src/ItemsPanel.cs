@@ -77,7 +77,6 @@ namespace game
         public void OnMouseExitImage()
         {
             OnMouseExit();
-            PanelOnMouseExit();
         }
 
         public void OnMouseDownImage(Image curent)

@@ -261,9 +261,9 @@ namespace game
             if (!_profile.HasFlag("collect_levels_enable"))
             {
                 CollectLevelsTutor.SetActive(true);
-                Finger.transform.position = CollectLevelsTutor.transform.position;
                 _profile.SetFlag("collect_levels_enable");
                 SwitchToView(false);
+                Finger.transform.position = CollectLevelsTutor.transform.position;
             }
             else
             {

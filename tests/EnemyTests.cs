@@ -68,13 +68,14 @@ public class EnemyTests {
         var level = Level();
         var wolf = level.Wolf;
         var ice = wolf.transform.Find("iceblock").gameObject;
-        Engine.RunSeconds(1);
         wolf.StateMachine.SetState(new EnemyFrozenState(wolf, 1));
         Assert.True(ice.activeSelf);
         Assert.DoesNotContain(wolf, level.Units.ActiveEnemies);
         Assert.True(wolf.MouseEvents.IsInteractionDisabled);
         Assert.False(wolf.Animator.enabled);
         Engine.RunSeconds(1.2f);
+        Assert.True(ice.activeSelf);
+        Engine.RunSeconds(0.4f);
         Assert.False(ice.activeSelf);
         Assert.Equal(typeof(StandIdleState), State(wolf));
         Assert.Contains(wolf, level.Units.ActiveEnemies);
