@@ -236,9 +236,9 @@ namespace game {
 		}
 
 
-		public void SetDirection(Vector3 pNextPosition, bool immediately = false) {
+		public void SetDirection(Vector3 nextPosition, bool immediately = false) {
 			// Only the x/y difference counts; depth is ignored when choosing the facing.
-			var direction = (Vector2) (pNextPosition - ModelTransform.position);
+			var direction = (Vector2) (nextPosition - ModelTransform.position);
 			if (float.IsNaN(direction.x) || float.IsNaN(direction.y)) {
 				return;
 			}
@@ -254,9 +254,9 @@ namespace game {
 			}
 		}
 
-		public void SetEffectByName(ParticleEffects type, bool b) {
-			_particleEffectsStatuses[type] = b;
-			SetParticleEffect(type, b);
+		public void SetEffectByName(ParticleEffects type, bool isOn) {
+			_particleEffectsStatuses[type] = isOn;
+			SetParticleEffect(type, isOn);
 		}
 
 		public virtual void StopMoving() {
@@ -314,9 +314,9 @@ namespace game {
 			}
 		}
 
-		private void SetVisible(bool b) {
-			_allRenderers.ForEach(r => { r.enabled = b; });
-			if (b) {
+		private void SetVisible(bool isVisible) {
+			_allRenderers.ForEach(r => { r.enabled = isVisible; });
+			if (isVisible) {
 				foreach (var effectStatus in _particleEffectsStatuses) {
 					if (effectStatus.Value) {
 						SetParticleEffect(effectStatus.Key, true);

@@ -196,13 +196,13 @@ namespace game {
 			
 			// Expects a SkinnedMeshRenderer on "image/worker"; .material gives a per-instance
 			// copy, so only this worker turns see-through.
-			var sk = transform.Find("image/worker").gameObject.GetComponent<SkinnedMeshRenderer>();
+			var skinnedMeshRenderer = transform.Find("image/worker").gameObject.GetComponent<SkinnedMeshRenderer>();
 			var colorPropertyNames = new List<string> { "_Color", "_TintColor", "_OutlineColor" };
 			
 			foreach (var colorProp in colorPropertyNames) {
-				var color = sk.material.GetColor(colorProp);
+				var color = skinnedMeshRenderer.material.GetColor(colorProp);
 				color.a = (isOn ? 0.25f : 1f);
-				sk.material.SetColor(colorProp, color);
+				skinnedMeshRenderer.material.SetColor(colorProp, color);
 			}
 		}
 

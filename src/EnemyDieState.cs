@@ -52,24 +52,24 @@ namespace game {
 		}
     
 		private void ApplyCollectableAward() {
-			var awd = _gc.GetAwardsController();
+			var awardsController = _gc.GetAwardsController();
 			switch (_enemy.Config.Type) {
 				case EnemyType.BOAR: {
-					awd.AddAwardCollectableProgress(AwardCollectableType.KILL_X_BOARS, 1);
+					awardsController.AddAwardCollectableProgress(AwardCollectableType.KILL_X_BOARS, 1);
 					break;
 				}
 				case EnemyType.SUCCUBUS: {
-					awd.AddAwardCollectableProgress(AwardCollectableType.KILL_X_SUCCUBUS, 1);
+					awardsController.AddAwardCollectableProgress(AwardCollectableType.KILL_X_SUCCUBUS, 1);
 					break;
 				}
 				// Both wolf types count toward the same wolf award.
 				case EnemyType.WOLF: 
 				case EnemyType.APOLLO_WOLF: {
-					awd.AddAwardCollectableProgress(AwardCollectableType.KILL_X_WOLFS, 1);
+					awardsController.AddAwardCollectableProgress(AwardCollectableType.KILL_X_WOLFS, 1);
 					break;
 				}
 				case EnemyType.SPIRIT: {
-					awd.AddAwardCollectableProgress(AwardCollectableType.KILL_X_GORGONS, 1);
+					awardsController.AddAwardCollectableProgress(AwardCollectableType.KILL_X_GORGONS, 1);
 					break;
 				}
 			}

@@ -79,25 +79,25 @@ namespace game
             OnMouseExit();
         }
 
-        public void OnMouseDownImage(Image curent)
+        public void OnMouseDownImage(Image current)
         {
-            int sel = getIndexByImage(curent);           
-            if (sel < 0) return;
+            int index = getIndexByImage(current);           
+            if (index < 0) return;
 
-            PanelOnMouseDown(sel);
+            PanelOnMouseDown(index);
         }
 
-        public void OnMouseOverImage(Image curent)
+        public void OnMouseOverImage(Image current)
         {
-            int sel = getIndexByImage(curent);
-            if (sel < 0) return;
+            int index = getIndexByImage(current);
+            if (index < 0) return;
             // Moving straight to another image hides the tip and notifies the subclass before the
             // new one is shown.
-            if (lastIndex != sel) OnMouseExit();
+            if (lastIndex != index) OnMouseExit();
             
-            ShowTip(curent.transform.position);
-            PanelOnMouseOver(sel);
-            lastIndex = sel;
+            ShowTip(current.transform.position);
+            PanelOnMouseOver(index);
+            lastIndex = index;
         }
 
         /// <summary>

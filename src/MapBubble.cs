@@ -31,7 +31,7 @@ namespace game {
 			Show(text, button);
 		}
 
-		public void hide() {
+		public void Hide() {
 			_bubble.SetActive(false);
 		}
 	}

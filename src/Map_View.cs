@@ -405,11 +405,11 @@ namespace game
         /// </summary>
         private void MoveCameraToLevel(MapButton mapButton)
         {
-            Vector2 buttonAchorePos = mapButton.GetComponent<RectTransform>().anchoredPosition;
-            Vector2 mapAchorePos = MoveRect.anchoredPosition;
-            mapAchorePos.x = -buttonAchorePos.x;
-            mapAchorePos.y = -buttonAchorePos.y;
-            MoveRect.anchoredPosition = mapAchorePos;
+            Vector2 buttonAnchoredPos = mapButton.GetComponent<RectTransform>().anchoredPosition;
+            Vector2 mapAnchoredPos = MoveRect.anchoredPosition;
+            mapAnchoredPos.x = -buttonAnchoredPos.x;
+            mapAnchoredPos.y = -buttonAnchoredPos.y;
+            MoveRect.anchoredPosition = mapAnchoredPos;
         }
 
         private void ShowFirstTimeLevel(MapButton button)
@@ -485,7 +485,7 @@ namespace game
 
         public void HideBubble()
         {
-            _mapBubble.hide();
+            _mapBubble.Hide();
         }        
     }
 }
