@@ -193,8 +193,7 @@ namespace game {
 
 			// Dropping the last point stops the character one point short of the destination.
 			if (considerDanger) {
-				int lastIndex = Road.Count - 1;
-				Road.RemoveAt(lastIndex);
+				Road.RemoveAt(Road.Count - 1);
 			}
 
 			PrepareMovement();
@@ -208,8 +207,7 @@ namespace game {
 			float timeSpent = 0;
 			SetDirection(to.Position);
 
-			var difference = to.Position - transform.position;
-			var distance = difference.magnitude;
+			var distance = (to.Position - transform.position).magnitude;
 
 			if (distance <= float.Epsilon) {
 				yield break;
@@ -374,8 +372,7 @@ namespace game {
 			while (CurrentRoadIndex < Road.Count - 1) {
 				Vector3 nextTarget = GetNextTarget();
 				SetDirection(nextTarget, false);
-				var difference = nextTarget - transform.position;
-				var distance = difference.magnitude;
+				var distance = (nextTarget - transform.position).magnitude;
 
 				// A zero-length segment is skipped; GetNextTarget already advanced the index, so
 				// this cannot loop forever.
@@ -401,7 +398,7 @@ namespace game {
 				transform.position = nextTarget;
 				// Leftover time carries into the next segment so frame overshoot does not slow the
 				// walk at each waypoint.
-				timeSpent -= (theoreticalMoveTime);
+				timeSpent -= theoreticalMoveTime;
 			}
 
 			Debug("MoveTo Coroutine Finished");

@@ -201,7 +201,7 @@ namespace game {
 			
 			foreach (var colorProp in colorPropertyNames) {
 				var color = skinnedMeshRenderer.material.GetColor(colorProp);
-				color.a = (isOn ? 0.25f : 1f);
+				color.a = isOn ? 0.25f : 1f;
 				skinnedMeshRenderer.material.SetColor(colorProp, color);
 			}
 		}
@@ -218,7 +218,7 @@ namespace game {
 				// instead of going idle.
 				var maybePig = TargetObject?.GetComponent<Pig>();
 				if(maybePig != null && !maybePig.IsEnchantedWorker) {
-					StateMachine.SetState(new WorkerCarryPigState(this, TargetObject.GetComponent<Pig>()));
+					StateMachine.SetState(new WorkerCarryPigState(this, maybePig));
 				}
 				else {
 					StateMachine.SetState(new IdleState(this));

@@ -119,13 +119,13 @@ namespace game
                 return;
             }
             Tip.transform.position = position;
-            Tip.gameObject.SetActive(true);
+            Tip.SetActive(true);
         }
 
         internal virtual void OnMouseExit()
         {           
              // Unlike ShowTip there is no null guard, so this relies on PanelAwake having set Tip.
-             Tip.gameObject.SetActive(false);
+             Tip.SetActive(false);
              PanelOnMouseExit();
         }
 

@@ -363,7 +363,7 @@ namespace game
                 }
                 else
                 {
-                    Finger.gameObject.SetActive(false);
+                    Finger.SetActive(false);
                 }
             }
 
